@@ -21,4 +21,20 @@ namespace GUI
         /// </summary>
         public List<CanSignal> Signals { get; set; } = new List<CanSignal>();
     }
+
+    public class CanSignal
+    {
+        public string Name { get; set; }
+        public int StartBit { get; set; }
+        public int Length { get; set; }
+        public double Factor { get; set; }
+        public double Offset { get; set; }
+        public string Unit { get; set; }
+        public double Min { get; set; }
+        public double Max { get; set; }
+        /// <summary>
+        /// Raw value to text; empty when the signal has no value table.
+        /// </summary>
+        public Dictionary<int, string> ValueTableMap { get; set; } = new Dictionary<int, string>();
+    }
 }

@@ -507,21 +507,6 @@ namespace GUI
                     int rowIndex =
                         dgv.Rows.Add();
 
-                    dgv.Rows[rowIndex]
-                        .Cells["Signal"]
-                        .Value =
-                        sv.MessageName + "." + sv.SignalName;
-
-                    dgv.Rows[rowIndex]
-                        .Cells["Unit"]
-                        .Value =
-                        sv.Unit;
-
-                    dgv.Rows[rowIndex]
-                        .Cells["Key"]
-                        .Value =
-                        key;
-
                     // Transmit signals with a value table get a drop-down of its texts. Receive
                     // signals and plain numbers use an ordinary cell.
                     if (sv.IsTx &&
@@ -560,6 +545,23 @@ namespace GUI
                             .Value =
                             sv.DisplayText;
                     }
+
+                    // Set after the Value cell: Mono's cell indexer inserts the combo cell instead
+                    // of replacing the old one, so the cells after it are only right from here on.
+                    dgv.Rows[rowIndex]
+                        .Cells["Signal"]
+                        .Value =
+                        sv.MessageName + "." + sv.SignalName;
+
+                    dgv.Rows[rowIndex]
+                        .Cells["Unit"]
+                        .Value =
+                        sv.Unit;
+
+                    dgv.Rows[rowIndex]
+                        .Cells["Key"]
+                        .Value =
+                        key;
                 }
 
                 // Hide helper column

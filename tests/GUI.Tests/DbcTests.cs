@@ -1,0 +1,31 @@
+using System.Linq;
+using Xunit;
+
+namespace GUI.Tests
+{
+    public class DbcTests
+    {
+        [Fact]
+        public void Load_ReadsMessagesSignalsAndValueTables()
+        {
+            BE_CAN_Database db = BE_CAN_DBC_IMPORTER.Load(Harness.SampleDbc);
+
+            Assert.Equal(new[] { "ATE_COMMAND", "ECU_STATUS" }, db.Messages.Select(x => x.MessageName));
+
+            CanMessage status = db.Messages[1];
+            // Bit 31 of the DBC id marks the extended frame; the id is the 29-bit CAN id.
+            Assert.Equal(0x18FF1234u, status.MessageId);
+            Assert.Equal(8, status.DLC);
+            Assert.Equal("ECU", status.Node);
+
+            CanSignal temperature = status.Signals[0];
+            Assert.Equal(("Temperature", 0, 8, 0.5, -40.0, "degC", -40.0, 87.5),
+                (temperature.Name, temperature.StartBit, temperature.Length, temperature.Factor,
+                 temperature.Offset, temperature.Unit, temperature.Min, temperature.Max));
+            Assert.Empty(temperature.ValueTableMap);
+
+            Assert.Equal("FAULT", status.Signals[1].ValueTableMap[2]);
+            Assert.Equal("STANDBY", db.Messages[0].Signals[0].ValueTableMap[2]);
+        }
+    }
+}

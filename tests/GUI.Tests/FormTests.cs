@@ -1,0 +1,105 @@
+using System.IO.Ports;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using static GUI.Tests.Harness;
+
+namespace GUI.Tests
+{
+    public class FormTests
+    {
+        [Fact]
+        public void Start_RestoresSettingsAndShowsOneTabPerNode()
+        {
+            Properties.Settings.Default.LastCANSpeed = "500KBPS";
+
+            WithForm(form =>
+            {
+                Assert.Equal("500KBPS", Find<ComboBox>(form, "CMB_CANSpeed").Text);
+                Assert.Equal(new[] { "ATE_MASTER", "ECU" },
+                    Find<TabControl>(form, "tabControl1").TabPages.Cast<TabPage>().Select(x => x.Text));
+
+                DataGridView ecu = Grid(form, "ECU");
+                Assert.Equal(new[] { "ECU_STATUS.Temperature", "ECU_STATUS.State", "ECU_STATUS.Voltage" },
+                    ecu.Rows.Cast<DataGridViewRow>().Select(x => x.Cells["Signal"].Value));
+                Assert.Equal("degC", ecu.Rows[0].Cells["Unit"].Value);
+                // Only transmit signals with a value table get a drop-down.
+                Assert.IsNotType<DataGridViewComboBoxCell>(ValueCell(ecu, "ECU_STATUS.State"));
+
+                DataGridView ate = Grid(form, "ATE_MASTER");
+                var mode = Assert.IsType<DataGridViewComboBoxCell>(ValueCell(ate, "ATE_COMMAND.PowerMode"));
+                Assert.Equal(new[] { "OFF", "ON", "STANDBY" }, mode.Items.Cast<string>());
+                Assert.IsNotType<DataGridViewComboBoxCell>(ValueCell(ate, "ATE_COMMAND.TargetSpeed"));
+            });
+        }
+
+        [Fact]
+        public void Connect_SendsAdapterConfigAndDisconnectClosesThePort()
+        {
+            WithForm(form =>
+            {
+                using (SerialPort bus = OpenBus())
+                {
+                    Find<ComboBox>(form, "CMB_CANSpeed").Text = "500KBPS";
+                    Find<ComboBox>(form, "CMB_CANFrame").Text = "STANDARD";
+                    Find<ComboBox>(form, "CMB_CANMode").Text = "LOOPBACK";
+
+                    Connect(form);
+
+                    byte[] config = new byte[20];
+                    config[0] = 0xAA;
+                    config[1] = 0x55;
+                    config[2] = 0x12;
+                    config[3] = 0x03;
+                    config[4] = 0x01;
+                    config[13] = 0x01;
+                    config[19] = 0x17;
+                    Assert.Equal(config, Read(bus, 20));
+
+                    Button button = Find<Button>(form, "COM_CONNECT");
+                    Assert.Equal("Disconnect", button.Text);
+                    Assert.Contains("[CFG TX] AA 55 12 03 01", Find<RichTextBox>(form, "RTB").Text);
+
+                    button.PerformClick();
+                    Assert.False(form.GetConnectionState());
+                    Assert.Equal("Connect", button.Text);
+                }
+            });
+        }
+
+        [Fact]
+        public void Transmit_EditedSignalsAreEncodedAndSent()
+        {
+            WithForm(form =>
+            {
+                using (SerialPort bus = OpenBus())
+                {
+                    Connect(form);
+                    Read(bus, 20);
+                    Find<CheckBox>(form, "CB_ENABLE_LOG").Checked = true;
+                    DataGridView grid = Grid(form, "ATE_MASTER");
+
+                    // 1500 rpm at factor 0.5 is raw 3000 (0x0BB8) from bit 8.
+                    ValueCell(grid, "ATE_COMMAND.TargetSpeed").Value = "1500";
+                    Assert.Equal(Frame(0x100, 0x00, 0xB8, 0x0B), Read(bus, 15));
+
+                    // The drop-down text STANDBY is raw 2 at bit 0.
+                    ValueCell(grid, "ATE_COMMAND.PowerMode").Value = "STANDBY";
+                    Assert.Equal(Frame(0x100, 0x02, 0xB8, 0x0B), Read(bus, 15));
+
+                    // The log keeps its last 1000 lines, the empty one after the last break included.
+                    RichTextBox log = Find<RichTextBox>(form, "RTB");
+                    log.Text = string.Concat(Enumerable.Range(0, 999).Select(x => "line " + x + "\n"));
+
+                    Assert.True(form.SetSignalValue("ATE_COMMAND.TargetSpeed", 100));
+                    form.SendMessage("ATE_COMMAND");
+                    Assert.Equal(Frame(0x100, 0x02, 0xC8, 0x00), Read(bus, 15));
+
+                    Assert.Equal(1000, log.Lines.Length);
+                    Assert.Equal("line 1", log.Lines[0]);
+                    Assert.Contains("[TX] 0x00000100 0x02 0xC8 0x00", log.Lines[998]);
+                }
+            });
+        }
+    }
+}
