@@ -7,8 +7,8 @@ namespace GUI
             // Bits are read least significant first from startBit; each bit i lands at position i
             // of the result.
             ulong rawValue = ExtractBits(data, signal.StartBit, signal.Length);
-            // Offset is added before scaling. Example: raw 100, offset 40, factor 0.5 gives 70.
-            double physicalValue = (rawValue + signal.Offset) * signal.Factor;
+            // Scaled first, then the offset is added. Example: raw 100, offset 40, factor 0.5 gives 90.
+            double physicalValue = rawValue * signal.Factor + signal.Offset;
             return physicalValue;
         }
 

@@ -27,5 +27,19 @@ namespace GUI.Tests
             Assert.Equal("FAULT", status.Signals[1].ValueTableMap[2]);
             Assert.Equal("STANDBY", db.Messages[0].Signals[0].ValueTableMap[2]);
         }
+
+        [Fact]
+        public void DecodeSignal_ReadsAcrossBytesAndScalesBeforeTheOffset()
+        {
+            byte[] data = { 130, 0x22, 0x4D, 0, 0, 0, 0, 0 };
+
+            // Bits 12-23: the high nibble of byte 1 and all of byte 2 give raw 0x4D2.
+            var voltage = new CanSignal { StartBit = 12, Length = 12, Factor = 0.01 };
+            Assert.Equal(12.34, BE_CAN_Decoder.DecodeSignal(voltage, data), 6);
+
+            // raw 130 * 0.5 - 40
+            var temperature = new CanSignal { StartBit = 0, Length = 8, Factor = 0.5, Offset = -40 };
+            Assert.Equal(25, BE_CAN_Decoder.DecodeSignal(temperature, data), 6);
+        }
     }
 }

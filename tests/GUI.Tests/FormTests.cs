@@ -101,5 +101,55 @@ namespace GUI.Tests
                 }
             });
         }
+        [Fact]
+        public void Receive_FramesAreCutDecodedShownAndLogged()
+        {
+            WithForm(form =>
+            {
+                using (SerialPort bus = OpenBus())
+                {
+                    Connect(form);
+                    Find<CheckBox>(form, "CB_ENABLE_LOG").Checked = true;
+                    RichTextBox log = Find<RichTextBox>(form, "RTB");
+
+                    // Temperature raw 130 is 25 degC, State 2 is FAULT, and Voltage raw 1234
+                    // (0x4D2) from bit 12 is 12.34 V.
+                    byte[] status = Frame(0x18FF1234, 130, 0x22, 0x4D);
+                    byte[] echo = new byte[20];
+                    echo[0] = 0xAA;
+                    echo[1] = 0x55;
+                    // An id the DBC lacks, whose low bytes are those of ATE_COMMAND.
+                    byte[] unknown = Frame(0x01000100, 0xFF, 0xFF);
+
+                    byte[] first = new byte[] { 0x13 }.Concat(echo).Concat(unknown).Concat(status.Take(7)).ToArray();
+                    bus.Write(first, 0, first.Length);
+                    RaiseDataReceived(form, first.Length);
+                    bus.Write(status, 7, 8);
+                    RaiseDataReceived(form, 8);
+
+                    Assert.True(Pump(() => form.GetSignalText("ECU_STATUS.State") == "FAULT"));
+                    Assert.Equal(25, form.SignalLookup["ECU_STATUS.Temperature"].Value, 6);
+                    Assert.Equal(12.34, form.SignalLookup["ECU_STATUS.Voltage"].Value, 6);
+                    Assert.Equal(0, form.SignalLookup["ATE_COMMAND.PowerMode"].Value);
+
+                    DataGridView grid = Grid(form, "ECU");
+                    Assert.True(Pump(() => Equals(ValueCell(grid, "ECU_STATUS.Temperature").Value, 25.0)));
+
+                    Assert.True(Pump(() => log.Text.Contains("[RX]")));
+                    Assert.Contains("[RX] 0x18FF1234 0x82 0x22 0x4D", log.Text);
+                    Assert.Single(log.Lines, x => x.Contains("[RX]"));
+
+                    Find<CheckBox>(form, "CB_Recieve").Checked = false;
+                    Find<Button>(form, "ClearLog").PerformClick();
+                    Assert.Equal("", log.Text);
+
+                    bus.Write(Frame(0x18FF1234, 140), 0, 15);
+                    RaiseDataReceived(form, 15);
+                    Assert.True(Pump(() => form.SignalLookup["ECU_STATUS.Temperature"].Value == 30));
+                    Application.DoEvents();
+                    Assert.Equal("", log.Text);
+                }
+            });
+        }
     }
 }

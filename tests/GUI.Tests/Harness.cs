@@ -113,6 +113,42 @@ namespace GUI.Tests
         }
 
         /// <summary>
+        /// Mono on Linux never raises SerialPort.DataReceived, so this raises it as the framework
+        /// does on Windows, once the bytes have reached the program's port.
+        /// </summary>
+        public static void RaiseDataReceived(CAN_SIMULATOR form, int bytesExpected)
+        {
+            var port = (SerialPort)typeof(CAN_SIMULATOR)
+                .GetField("serialPort1", BindingFlags.Instance | BindingFlags.NonPublic)
+                .GetValue(form);
+
+            Pump(() => port.BytesToRead >= bytesExpected);
+
+            var args = (SerialDataReceivedEventArgs)Activator.CreateInstance(
+                typeof(SerialDataReceivedEventArgs),
+                BindingFlags.Instance | BindingFlags.NonPublic,
+                null,
+                new object[] { SerialData.Chars },
+                null);
+
+            // The form attaches its handler twice, and the second call reads zero bytes. The
+            // framework returns from such a read at once, but Mono waits for data up to the read
+            // timeout and then throws, so the timeout is kept short and that throw is let pass.
+            port.ReadTimeout = 50;
+            try
+            {
+                typeof(SerialPort)
+                    .GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Single(x => x.Name == "OnDataReceived" &&
+                        x.GetParameters().Single().ParameterType == typeof(SerialDataReceivedEventArgs))
+                    .Invoke(port, new object[] { args });
+            }
+            catch (TargetInvocationException e) when (e.InnerException is TimeoutException)
+            {
+            }
+        }
+
+        /// <summary>
         /// Runs the UI thread's messages and timers until done() holds or the time is up.
         /// </summary>
         public static bool Pump(Func<bool> done, int milliseconds = 3000)
