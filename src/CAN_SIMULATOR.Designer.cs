@@ -342,6 +342,7 @@ namespace GUI
             this.Controls.Add(this.COM_CONNECT);
             this.Name = "CAN_SIMULATOR";
             this.Text = "CAN_SIMULATOR";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
             this.tabControl1.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();

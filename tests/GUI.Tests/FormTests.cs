@@ -151,5 +151,46 @@ namespace GUI.Tests
                 }
             });
         }
+
+        [Fact]
+        public void Closing_SavesPortsSpeedModeAndFrame()
+        {
+            WithForm(form =>
+            {
+                SetSettingsCombos(form, "/tmp/ateA", "/tmp/ecuA", "125KBPS", "SILENT", "STANDARD");
+                form.Close();
+            });
+
+            AssertSettingsSaved("/tmp/ateA", "/tmp/ecuA", "125KBPS", "SILENT", "STANDARD");
+        }
+
+        [Fact]
+        public void UpdateSettings_SavesPortsSpeedModeAndFrame()
+        {
+            WithForm(form =>
+            {
+                SetSettingsCombos(form, "/tmp/ateB", "/tmp/ecuB", "1MBPS", "LOOPBACK_SILENT", "EXTENDED");
+                Find<Button>(form, "button1").PerformClick();
+
+                AssertSettingsSaved("/tmp/ateB", "/tmp/ecuB", "1MBPS", "LOOPBACK_SILENT", "EXTENDED");
+            });
+        }
+
+        private static void SetSettingsCombos(CAN_SIMULATOR form, string ate, string ecu, string speed, string mode, string frame)
+        {
+            Find<ComboBox>(form, "CMB_COMPORTS").Text = ate;
+            Find<ComboBox>(form, "CMB_ECUPORT").Text = ecu;
+            Find<ComboBox>(form, "CMB_CANSpeed").Text = speed;
+            Find<ComboBox>(form, "CMB_CANMode").Text = mode;
+            Find<ComboBox>(form, "CMB_CANFrame").Text = frame;
+        }
+
+        private static void AssertSettingsSaved(string ate, string ecu, string speed, string mode, string frame)
+        {
+            Properties.Settings settings = Properties.Settings.Default;
+            settings.Reload();
+            Assert.Equal(new[] { ate, ecu, speed, mode, frame },
+                new[] { settings.LastusedCOMPort, settings.LastusedECUPort, settings.LastCANSpeed, settings.LastCANMode, settings.LastCANFrame });
+        }
     }
 }
