@@ -101,6 +101,7 @@ namespace GUI.Tests
                 }
             });
         }
+
         [Fact]
         public void Receive_FramesAreCutDecodedShownAndLogged()
         {
