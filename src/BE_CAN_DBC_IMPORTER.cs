@@ -35,6 +35,8 @@ namespace GUI
                         Name = s.Name,
                         StartBit = s.StartBit,
                         Length = s.Length,
+                        ByteOrder = s.ByteOrder,
+                        IsSigned = s.IsSigned,
                         Factor = s.Factor,
                         Offset = s.Offset,
                         Unit = s.Unit,

@@ -27,6 +27,14 @@ namespace GUI
         public string Name { get; set; }
         public int StartBit { get; set; }
         public int Length { get; set; }
+        /// <summary>
+        /// 1 for Intel (little-endian), 0 for Motorola (big-endian), as @1 or @0 in the DBC.
+        /// </summary>
+        public byte ByteOrder { get; set; } = 1;
+        /// <summary>
+        /// True for a two's complement signal, marked - in the DBC.
+        /// </summary>
+        public bool IsSigned { get; set; }
         public double Factor { get; set; }
         public double Offset { get; set; }
         public string Unit { get; set; }

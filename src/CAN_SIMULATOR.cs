@@ -198,20 +198,29 @@ namespace GUI
                     sigKey,
                     out SignalValue sv))
                 {
-                    // Converts a physical value to raw as (value - offset) / factor. The cast
-                    // drops any fraction. For example, 25 with offset -40 and factor 0.5 gives
-                    // 130.
+                    // Converts a physical value to raw as (value - offset) / factor, rounded to
+                    // the nearest whole number; a negative raw goes out in two's complement. For
+                    // example, 25 with offset -40 and factor 0.5 gives 130.
                     ulong raw =
-                        (ulong)(
+                        (ulong)(long)Math.Round(
                             (sv.Value - sig.Offset)
                             /
                             sig.Factor);
 
+                    // Motorola bits are one run in the bytes reversed, as BE_CAN_Decoder reads them.
+                    bool motorola = sig.ByteOrder == 0;
+
+                    if (motorola)
+                        Array.Reverse(payload);
+
                     SetBits(
                         payload,
-                        sig.StartBit,
+                        motorola ? BE_CAN_Decoder.MotorolaStartBit(sig, payload.Length) : sig.StartBit,
                         sig.Length,
                         raw);
+
+                    if (motorola)
+                        Array.Reverse(payload);
                 }
             }
 
@@ -685,8 +694,12 @@ namespace GUI
             }
             else
             {
-                // Normal numeric signal
-                sv.Value = Convert.ToDouble(newValue);
+                // Normal numeric signal; text that is no number is not taken, and the next
+                // timer tick shows the value again.
+                if (!double.TryParse(Convert.ToString(newValue), out double number))
+                    return;
+
+                sv.Value = number;
                 sv.DisplayText = sv.Value.ToString();
             }
 
@@ -894,7 +907,9 @@ namespace GUI
 
             canDatabase = BE_CAN_DBC_IMPORTER.Load(dbcFile);
 
-            CreateMessageBuffers();
+            // The RX task reads these lookups under the same lock.
+            lock (messageBuffers)
+                CreateMessageBuffers();
             CreateSignalTable();
         }
         private void LogCanFrame(
@@ -967,11 +982,12 @@ namespace GUI
             // Keep last 1000 lines
             while (RTB.Lines.Length > 1000)
             {
-                // Drops the oldest line until at most 1000 lines remain.
+                // Drops the oldest line until at most 1000 lines remain. The box keeps each line
+                // break as a single \n.
                 int firstLineLength =
                     RTB.Lines[0].Length
                     +
-                    Environment.NewLine.Length;
+                    1;
 
                 RTB.Select(
                     0,
@@ -1033,10 +1049,11 @@ namespace GUI
                 0,
                 Math.Min(8, buffer.CurrentData.Length));
 
+            // The log runs later on the UI thread, so it gets a copy that the next frame leaves alone.
             LogCanFrame(
                 "RX",
                 canId,
-                buffer.CurrentData,
+                (byte[])buffer.CurrentData.Clone(),
                 Color.DarkCyan);
 
             // Decoding reads CurrentData, so it must run after the copy above.
@@ -1056,7 +1073,9 @@ namespace GUI
                 {
                     rxStreamBuffer.AddRange(chunk);
 
-                    ProcessStreamBuffer();
+                    // A DBC loaded on the UI thread rebuilds the lookups under this lock.
+                    lock (messageBuffers)
+                        ProcessStreamBuffer();
                 }
                 else
                 {
@@ -1339,7 +1358,9 @@ namespace GUI
                     }
                     else
                     {
-                        cell.Value = sv.Value;
+                        // A decoded signal shows its text, the value-table entry where there is
+                        // one. SetSignalValue changes only the value of a transmit signal.
+                        cell.Value = sv.IsTx || sv.DisplayText == null ? (object)sv.Value : sv.DisplayText;
                     }
                     
                 }

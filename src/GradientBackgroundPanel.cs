@@ -11,6 +11,8 @@ namespace GUI
             // Double buffering stops flicker, since every repaint fills the whole client area and
             // then layers three glows over it.
             DoubleBuffered = true;
+            // The gradient and the centre glow follow the size, so a resize repaints it all.
+            ResizeRedraw = true;
             Dock = DockStyle.Fill;
         }
 

@@ -22,6 +22,11 @@ namespace DbcParserLib.Model
         public string Name { get; set; }
         public int StartBit { get; set; }
         public int Length { get; set; }
+        /// <summary>
+        /// 1 for Intel (little-endian), 0 for Motorola (big-endian).
+        /// </summary>
+        public byte ByteOrder { get; set; }
+        public bool IsSigned { get; set; }
         public double Factor { get; set; }
         public double Offset { get; set; }
         public string Unit { get; set; }

@@ -23,7 +23,7 @@ namespace DbcParserLib
 
         // SG_ <Name> [mux] : <start>|<length>@<order><sign> (<factor>,<offset>) [<min>|<max>] "<unit>"
         private static readonly Regex SignalLine =
-            new Regex(@"^SG_\s+(\w+)\s*(?:\w+\s*)?:\s*(\d+)\|(\d+)@[01][+-]\s*\(([^,]+),([^)]+)\)\s*\[([^|]+)\|([^\]]+)\]\s*""([^""]*)""");
+            new Regex(@"^SG_\s+(\w+)\s*(?:\w+\s*)?:\s*(\d+)\|(\d+)@([01])([+-])\s*\(([^,]+),([^)]+)\)\s*\[([^|]+)\|([^\]]+)\]\s*""([^""]*)""");
 
         // VAL_ <id> <Signal> <n> "<text>" ... ;
         private static readonly Regex ValueLine =
@@ -60,11 +60,13 @@ namespace DbcParserLib
                         Name = m.Groups[1].Value,
                         StartBit = int.Parse(m.Groups[2].Value),
                         Length = int.Parse(m.Groups[3].Value),
-                        Factor = ParseNumber(m.Groups[4].Value),
-                        Offset = ParseNumber(m.Groups[5].Value),
-                        Minimum = ParseNumber(m.Groups[6].Value),
-                        Maximum = ParseNumber(m.Groups[7].Value),
-                        Unit = m.Groups[8].Value
+                        ByteOrder = byte.Parse(m.Groups[4].Value),
+                        IsSigned = m.Groups[5].Value == "-",
+                        Factor = ParseNumber(m.Groups[6].Value),
+                        Offset = ParseNumber(m.Groups[7].Value),
+                        Minimum = ParseNumber(m.Groups[8].Value),
+                        Maximum = ParseNumber(m.Groups[9].Value),
+                        Unit = m.Groups[10].Value
                     });
                 }
                 else if ((m = ValueLine.Match(line)).Success)

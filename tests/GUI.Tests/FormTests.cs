@@ -1,5 +1,8 @@
+using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using static GUI.Tests.Harness;
@@ -87,13 +90,19 @@ namespace GUI.Tests
                     ValueCell(grid, "ATE_COMMAND.PowerMode").Value = "STANDBY";
                     Assert.Equal(Frame(0x100, 0x02, 0xB8, 0x0B), Read(bus, 15));
 
+                    // Text that is no number sends nothing.
+                    ValueCell(grid, "ATE_COMMAND.TargetSpeed").Value = "fast";
+
                     // The log keeps its last 1000 lines, the empty one after the last break included.
                     RichTextBox log = Find<RichTextBox>(form, "RTB");
                     log.Text = string.Concat(Enumerable.Range(0, 999).Select(x => "line " + x + "\n"));
 
                     Assert.True(form.SetSignalValue("ATE_COMMAND.TargetSpeed", 100));
+                    // -2.3 Nm at factor 0.1 is raw -23 (-22.99... before rounding), 0xFFE9 from
+                    // the Motorola top bit 39 into bytes 4 and 5.
+                    Assert.True(form.SetSignalValue("ATE_COMMAND.Torque", -2.3));
                     form.SendMessage("ATE_COMMAND");
-                    Assert.Equal(Frame(0x100, 0x02, 0xC8, 0x00), Read(bus, 15));
+                    Assert.Equal(Frame(0x100, 0x02, 0xC8, 0x00, 0x00, 0xFF, 0xE9), Read(bus, 15));
 
                     Assert.Equal(1000, log.Lines.Length);
                     Assert.Equal("line 1", log.Lines[0]);
@@ -134,7 +143,7 @@ namespace GUI.Tests
                     Assert.Equal(0, form.SignalLookup["ATE_COMMAND.PowerMode"].Value);
 
                     DataGridView grid = Grid(form, "ECU");
-                    Assert.True(Pump(() => Equals(ValueCell(grid, "ECU_STATUS.Temperature").Value, 25.0)));
+                    Assert.True(Pump(() => Equals(ValueCell(grid, "ECU_STATUS.Temperature").Value, "25")));
 
                     Assert.True(Pump(() => log.Text.Contains("[RX]")));
                     Assert.Contains("[RX] 0x18FF1234 0x82 0x22 0x4D", log.Text);
@@ -150,6 +159,31 @@ namespace GUI.Tests
                     Application.DoEvents();
                     Assert.Equal("", log.Text);
                 }
+            });
+        }
+
+        [Fact]
+        public void Receive_GoesOnAfterTheDbcIsReloadedWhileFramesArrive()
+        {
+            WithForm(form =>
+            {
+                var queue = (ConcurrentQueue<byte[]>)typeof(CAN_SIMULATOR)
+                    .GetField("rxQueue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                // What Select CAN DBC file runs once the dialog has a file.
+                MethodInfo load = typeof(CAN_SIMULATOR)
+                    .GetMethod("LoadCanDatabaseFromDBC", BindingFlags.Instance | BindingFlags.NonPublic);
+                byte[] frames = Enumerable.Range(0, 200).SelectMany(x => Frame(0x18FF1234, (byte)x)).ToArray();
+
+                var clock = Stopwatch.StartNew();
+                while (clock.ElapsedMilliseconds < 2000)
+                {
+                    queue.Enqueue(frames);
+                    load.Invoke(form, null);
+                }
+
+                Assert.True(Pump(() => queue.IsEmpty));
+                queue.Enqueue(Frame(0x18FF1234, 140));
+                Assert.True(Pump(() => form.SignalLookup["ECU_STATUS.Temperature"].Value == 30));
             });
         }
 
