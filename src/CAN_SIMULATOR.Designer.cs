@@ -31,10 +31,10 @@ namespace GUI
             this.components = new System.ComponentModel.Container();
             this.SelectCanDBC = new System.Windows.Forms.Button();
             this.serialPort1 = new System.IO.Ports.SerialPort(this.components);
-            this.Timer1 = new System.Windows.Forms.Timer(this.components);
+            this.PortListTimer = new System.Windows.Forms.Timer(this.components);
             this.CMB_COMPORTS = new System.Windows.Forms.ComboBox();
             this.COM_CONNECT = new System.Windows.Forms.Button();
-            this.timer2 = new System.Windows.Forms.Timer(this.components);
+            this.SignalTableTimer = new System.Windows.Forms.Timer(this.components);
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
             this.tabPage2 = new System.Windows.Forms.TabPage();
@@ -47,7 +47,7 @@ namespace GUI
             this.CMB_CANFrame = new System.Windows.Forms.ComboBox();
             this.CB_ENABLE_LOG = new System.Windows.Forms.CheckBox();
             this.CMB_ECUPORT = new System.Windows.Forms.ComboBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.UpdateSettings = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
@@ -74,11 +74,11 @@ namespace GUI
             this.serialPort1.PortName = "COM16";
             this.serialPort1.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(this.NewRecieveddata);
             // 
-            // Timer1
+            // PortListTimer
             // 
-            this.Timer1.Enabled = true;
-            this.Timer1.Interval = 5000;
-            this.Timer1.Tick += new System.EventHandler(this.Timer1_Tick);
+            this.PortListTimer.Enabled = true;
+            this.PortListTimer.Interval = 5000;
+            this.PortListTimer.Tick += new System.EventHandler(this.PortListTimer_Tick);
             // 
             // CMB_COMPORTS
             // 
@@ -104,10 +104,10 @@ namespace GUI
             this.COM_CONNECT.UseVisualStyleBackColor = false;
             this.COM_CONNECT.Click += new System.EventHandler(this.COM_CONNECT_Click);
             // 
-            // timer2
+            // SignalTableTimer
             // 
-            this.timer2.Enabled = true;
-            this.timer2.Tick += new System.EventHandler(this.timer2_Tick);
+            this.SignalTableTimer.Enabled = true;
+            this.SignalTableTimer.Tick += new System.EventHandler(this.SignalTableTimer_Tick);
             // 
             // tabControl1
             // 
@@ -251,19 +251,19 @@ namespace GUI
             this.CMB_ECUPORT.Size = new System.Drawing.Size(161, 21);
             this.CMB_ECUPORT.TabIndex = 17;
             // 
-            // button1
+            // UpdateSettings
             // 
-            this.button1.AccessibleRole = System.Windows.Forms.AccessibleRole.TitleBar;
-            this.button1.BackColor = System.Drawing.Color.Silver;
-            this.button1.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button1.Location = new System.Drawing.Point(1709, 426);
-            this.button1.Margin = new System.Windows.Forms.Padding(2);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(161, 39);
-            this.button1.TabIndex = 18;
-            this.button1.Text = "Update Settings";
-            this.button1.UseVisualStyleBackColor = false;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.UpdateSettings.AccessibleRole = System.Windows.Forms.AccessibleRole.TitleBar;
+            this.UpdateSettings.BackColor = System.Drawing.Color.Silver;
+            this.UpdateSettings.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.UpdateSettings.Location = new System.Drawing.Point(1709, 426);
+            this.UpdateSettings.Margin = new System.Windows.Forms.Padding(2);
+            this.UpdateSettings.Name = "UpdateSettings";
+            this.UpdateSettings.Size = new System.Drawing.Size(161, 39);
+            this.UpdateSettings.TabIndex = 18;
+            this.UpdateSettings.Text = "Update Settings";
+            this.UpdateSettings.UseVisualStyleBackColor = false;
+            this.UpdateSettings.Click += new System.EventHandler(this.UpdateSettings_Click);
             // 
             // label1
             // 
@@ -326,7 +326,7 @@ namespace GUI
             this.Controls.Add(this.label3);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.UpdateSettings);
             this.Controls.Add(this.CMB_ECUPORT);
             this.Controls.Add(this.CB_ENABLE_LOG);
             this.Controls.Add(this.CMB_CANFrame);
@@ -342,7 +342,7 @@ namespace GUI
             this.Controls.Add(this.COM_CONNECT);
             this.Name = "CAN_SIMULATOR";
             this.Text = "CAN_SIMULATOR";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.CAN_SIMULATOR_FormClosing);
             this.tabControl1.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -355,13 +355,13 @@ namespace GUI
 
         private System.IO.Ports.SerialPort serialPort1;
 
-        private System.Windows.Forms.Timer Timer1;
+        private System.Windows.Forms.Timer PortListTimer;
 
         private System.Windows.Forms.ComboBox CMB_COMPORTS;
 
         private System.Windows.Forms.Button COM_CONNECT;
 
-        private System.Windows.Forms.Timer timer2;
+        private System.Windows.Forms.Timer SignalTableTimer;
 
         private System.Windows.Forms.TabControl tabControl1;
         private System.Windows.Forms.TabPage tabPage1;
@@ -375,7 +375,7 @@ namespace GUI
         private System.Windows.Forms.ComboBox CMB_CANFrame;
         private System.Windows.Forms.CheckBox CB_ENABLE_LOG;
         private System.Windows.Forms.ComboBox CMB_ECUPORT;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button UpdateSettings;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label label3;

@@ -79,8 +79,8 @@ namespace GUI
 
             // The designer enables both timers. They are stopped here and started again only after
             // the DBC is loaded.
-            Timer1.Stop();
-            timer2.Stop();
+            PortListTimer.Stop();
+            SignalTableTimer.Stop();
 
             CMB_COMPORTS.Items.AddRange(
                 SerialPort.GetPortNames());
@@ -123,9 +123,9 @@ namespace GUI
 
 
 
-            Timer1.Start();
+            PortListTimer.Start();
 
-            timer2.Start();
+            SignalTableTimer.Start();
 
             // The RX task lives for the whole form and is cancelled in FormClosing.
             StartRxProcessor();
@@ -754,7 +754,7 @@ namespace GUI
         /// <summary>
         /// The RX task is cancelled before the port is closed.
         /// </summary>
-        private void Form1_FormClosing(
+        private void CAN_SIMULATOR_FormClosing(
     object sender,
     FormClosingEventArgs e)
         {
@@ -1315,18 +1315,18 @@ namespace GUI
             Task.Run(
                 new Func<Task>(ProcessRxQueue));
         }
-        private void Timer1_Tick(object sender, EventArgs e)
+        private void PortListTimer_Tick(object sender, EventArgs e)
         {
             CMB_COMPORTS.Items.Clear();
             CMB_COMPORTS.Items.AddRange(SerialPort.GetPortNames());
         }
 
-        private void timer2_Tick(object sender, EventArgs e)
+        private void SignalTableTimer_Tick(object sender, EventArgs e)
         {
             UpdateSignalTables();
         }
         /// <summary>
-        /// Writes decoded values into the grids on each timer2 tick. The updatingGrid flag makes
+        /// Writes decoded values into the grids on each SignalTableTimer tick. The updatingGrid flag makes
         /// Dgv_CellValueChanged ignore these programmatic writes, so they are not re-sent as TX
         /// edits. Row i must belong to nodeSignals[node][i]. CreateSignalTable adds rows in that
         /// list order, so both must be rebuilt together.
@@ -1381,7 +1381,7 @@ namespace GUI
             sp.Read(chunk, 0, bytesRead);
             rxQueue.Enqueue(chunk);     // thread-safe queue
         }
-        private void button1_Click(object sender, EventArgs e)
+        private void UpdateSettings_Click(object sender, EventArgs e)
         {
             Properties.Settings.Default.LastusedCOMPort =
                 CMB_COMPORTS.SelectedItem as string

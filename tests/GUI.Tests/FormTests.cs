@@ -205,7 +205,7 @@ namespace GUI.Tests
             WithForm(form =>
             {
                 SetSettingsCombos(form, "/tmp/ateB", "/tmp/ecuB", "1MBPS", "LOOPBACK_SILENT", "EXTENDED");
-                Find<Button>(form, "button1").PerformClick();
+                Find<Button>(form, "UpdateSettings").PerformClick();
 
                 AssertSettingsSaved("/tmp/ateB", "/tmp/ecuB", "1MBPS", "LOOPBACK_SILENT", "EXTENDED");
             });
