@@ -49,7 +49,7 @@ namespace GUI
                 int bitIndex = bitPos % 8;
 
                 if ((data[byteIndex] & (1 << bitIndex)) != 0)
-                    result |= (ulong)1 << i;
+                    result |= 1UL << i;
             }
             return result;
         }
