@@ -10,14 +10,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-using DbcParserLib;
-
-
-
-using DbcParserLib.Model;
-
-
-
 namespace GUI
 {
     public partial class CAN_SIMULATOR : Form
@@ -1313,7 +1305,7 @@ namespace GUI
         private void StartRxProcessor()
         {
             Task.Run(
-                new Func<Task>(ProcessRxQueue));
+                ProcessRxQueue);
         }
         private void PortListTimer_Tick(object sender, EventArgs e)
         {
