@@ -422,7 +422,7 @@ namespace GUI
                             IsTx = msg.Node == LocalNode
                         };
 
-                        // Optional: initialize DisplayText from ValueTableMap if exists
+                        // Initialize DisplayText from ValueTableMap if it has entries
                         if (sig.ValueTableMap != null && sig.ValueTableMap.Count > 0)
                         {
                             // Only entry 0 is looked up because every signal starts at Value 0.
@@ -430,7 +430,7 @@ namespace GUI
                                 sv.DisplayText = defaultText;
                         }
 
-                    // SAFE KEY: MessageName + SignalName
+                    // Key: MessageName.SignalName
                     string signalKey =
                         msg.MessageName + "." + sig.Name;
 
